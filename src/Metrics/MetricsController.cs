@@ -167,27 +167,27 @@ namespace BatteryCheckPL.Metrics
         /// <param name="attribs">The Enumerable set of attributes.</param>
         private static void PopulateMetadata(IMetricEntry metricEntry, IEnumerable<MetricsAttribute> attribs)
         {
-            // Later attributes in the list overwrite fields that earlier ones set, but only with
-            // non-blank values.
+            // Only fields that are still blank are filled, so values the caller set, nearer
+            // attributes and earlier ones in the list win over later ones.
             foreach (MetricsAttribute attrib in attribs)
             {
-                if (!string.IsNullOrWhiteSpace(attrib.ApplicationID))
+                if (string.IsNullOrWhiteSpace(metricEntry.ApplicationID) && !string.IsNullOrWhiteSpace(attrib.ApplicationID))
                 {
                     metricEntry.ApplicationID = attrib.ApplicationID;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Action))
+                if (string.IsNullOrWhiteSpace(metricEntry.Action) && !string.IsNullOrWhiteSpace(attrib.Action))
                 {
                     metricEntry.Action = attrib.Action;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Area))
+                if (string.IsNullOrWhiteSpace(metricEntry.Area) && !string.IsNullOrWhiteSpace(attrib.Area))
                 {
                     metricEntry.Area = attrib.Area;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Function))
+                if (string.IsNullOrWhiteSpace(metricEntry.Function) && !string.IsNullOrWhiteSpace(attrib.Function))
                 {
                     metricEntry.Function = attrib.Function;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Result))
+                if (string.IsNullOrWhiteSpace(metricEntry.Result) && !string.IsNullOrWhiteSpace(attrib.Result))
                 {
                     metricEntry.Result = attrib.Result;
 
