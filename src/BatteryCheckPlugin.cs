@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using VAIOCareToolkit.App;
 using VAIOCareToolkit.PubSub;
 using VAIOCareToolkit.Plugins;
-using VAIOCareToolkit.UtilitiesModule;
 using VAIOCareToolkit.Localization;
 using VAIOCareToolkit.HighPrivilegeCommonFunc;
 

@@ -5,9 +5,8 @@ using System.Windows.Controls;
 using VAIOCareToolkit.App;
 using VAIOCareToolkit.Localization;
 using System.ComponentModel.Composition;
-using VAIOCareToolkit.UtilitiesModule;
 using VAIOCareToolkit.HighPrivilegeCommonFunc;
-using VAIOCareToolkit.Metrics;
+using BatteryCheckPL.Metrics;
 using VAIOCare.Utilities.VCUtilities;
 
 namespace BatteryCheckPL.Control

@@ -59,10 +59,16 @@ namespace BatteryCheckPL.View
         private BatteryCheckBL.BatteryStatus batteryStatus;
         
         /// <summary>
-        /// Only Internal and External are charted; any other type is ignored.
+        /// Only Internal and External are charted; any other type, and a battery without log data,
+        /// is ignored.
         /// </summary>
         private void DrawGraph(BatteryCheckBL.BatteryType type)
         {
+            if (!IsBattLogDataExist(type))
+            {
+                return;
+            }
+
             if (type == BatteryCheckBL.BatteryType.Internal)
             {
                 Draw(type, InternalBattery);

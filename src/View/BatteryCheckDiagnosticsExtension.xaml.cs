@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 using VAIOCareToolkit.Plugins;
 using VAIOCareToolkit.Localization;
 using VAIOCareToolkit.HighPrivilegeCommonFunc;
-using VAIOCareToolkit.Metrics;
+using BatteryCheckPL.Metrics;
 
 namespace BatteryCheckPL.View
 {
@@ -63,9 +63,7 @@ namespace BatteryCheckPL.View
             }
             else
             {
-                // This looks up the "Battery" resource set, while FilterControl uses
-                // "BatteryCheck" for the same key.
-                string text = _localizationService.GetLocalizedResource<String>("Battery", "05.00_Status_10c5");
+                string text = _localizationService.GetLocalizedResource<String>("BatteryCheck", "05.00_Status_10c5");
                 MessageBox.Show(text, "VAIO Care", MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }

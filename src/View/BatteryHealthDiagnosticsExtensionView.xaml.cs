@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using VAIOCareToolkit.Plugins;
 using System.ComponentModel.Composition;
-using VAIOCareToolkit.Metrics;
+using BatteryCheckPL.Metrics;
 
 namespace BatteryCheckPL.View
 {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using VAIOCareToolkit.Plugins;
 using System.ComponentModel.Composition;
-using VAIOCareToolkit.Metrics;
+using BatteryCheckPL.Metrics;
 
 namespace BatteryCheckPL.View
 {
