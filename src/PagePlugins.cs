@@ -10,10 +10,10 @@ using VAIOCareToolkit.Plugins;
 namespace BatteryCheckPL
 {
     /// <summary>
-    /// Opens the battery check page in the host's main window.
+    /// A plug-in page that the host shows in its main window; it keeps the parent view it is
+    /// given.
     /// </summary>
-    [Export("BatteryCheckPlugin", typeof(IPlugin))]
-    public class BatteryCheckPagePlugin : IPlugin
+    public abstract class PagePlugin : IPlugin
     {
         private Lazy<IPlugin, IPluginMetadata> _parent;
 
@@ -22,14 +22,23 @@ namespace BatteryCheckPL
             _parent = parent;
         }
 
-        public void NavigateToView()
-        {
-            ShowPage(new BatteryCheck { ViewModel = new BatteryCheckModel() });
-        }
+        public abstract void NavigateToView();
 
-        internal static void ShowPage(Page page)
+        protected static void ShowPage(Page page)
         {
             ((NavigationWindow)Application.Current.MainWindow).Navigate(page);
+        }
+    }
+
+    /// <summary>
+    /// Opens the battery check page.
+    /// </summary>
+    [Export("BatteryCheckPlugin", typeof(IPlugin))]
+    public class BatteryCheckPagePlugin : PagePlugin
+    {
+        public override void NavigateToView()
+        {
+            ShowPage(new BatteryCheck { ViewModel = new BatteryCheckModel() });
         }
     }
 
@@ -38,20 +47,13 @@ namespace BatteryCheckPL
     /// check page on the model that they hand over.
     /// </summary>
     [Export("BatteryHealthDiagnosticsPlugin", typeof(IPlugin))]
-    public class BatteryHealthDiagnosticsPagePlugin : IPlugin
+    public class BatteryHealthDiagnosticsPagePlugin : PagePlugin
     {
-        private Lazy<IPlugin, IPluginMetadata> _parent;
-
-        public void SetParent(Lazy<IPlugin, IPluginMetadata> parent)
-        {
-            _parent = parent;
-        }
-
-        public void NavigateToView()
+        public override void NavigateToView()
         {
             BatteryHealthDiagnostics page = new BatteryHealthDiagnostics();
-            page.changePage = model => BatteryCheckPagePlugin.ShowPage(new BatteryCheck { ViewModel = (BatteryCheckModel)model });
-            BatteryCheckPagePlugin.ShowPage(page);
+            page.changePage = model => ShowPage(new BatteryCheck { ViewModel = (BatteryCheckModel)model });
+            ShowPage(page);
         }
     }
 }
