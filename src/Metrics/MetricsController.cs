@@ -25,14 +25,13 @@ namespace BatteryCheckPL.Metrics
         {
             // The caller's array is copied into a list because the entry's ExtensionKeys expects a
             // list that can grow.
-            var REP = new List<string>(extensionKeys);
             BaseMetricEntry newItem = new BaseMetricEntry()
             {
                 Area = area,
                 Function = function,
                 Action = action,
                 Result = result,
-                ExtensionKeys = REP
+                ExtensionKeys = new List<string>(extensionKeys)
             };
             // The stack is not followed, so fields left null stay null unless a subclass supplies
             // them.
@@ -129,7 +128,6 @@ namespace BatteryCheckPL.Metrics
         /// <param name="extensionKeys">any first data or names for a group of params </param>
         public static void LogException(Exception exception, string area = null, string function = null, string action = null, string result = null, params string[] extensionKeys)
         {
-            var REP = new List<string>(extensionKeys);
             BaseMetricEntry newException = new BaseMetricEntry()
             {
                 Exception = exception,
@@ -137,7 +135,7 @@ namespace BatteryCheckPL.Metrics
                 Function = function,
                 Action = action,
                 Result = result,
-                ExtensionKeys = REP
+                ExtensionKeys = new List<string>(extensionKeys)
             };
             LogItem(newException, false);
         }

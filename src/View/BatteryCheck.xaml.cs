@@ -36,7 +36,7 @@ namespace BatteryCheckPL.View
             {
                 // Besides binding, this hands the view model a back-reference to this page.
                 battViewModel = value;
-                this.DataContext = battViewModel as BatteryCheckModel;
+                this.DataContext = battViewModel;
                 battViewModel.myBCFView = this;
             }
         }
@@ -92,8 +92,7 @@ namespace BatteryCheckPL.View
                     battInfo = new BatteryCheckBL.RsocDataCollect();
                 }
 
-                List<double> RsocTempList = new List<double>();
-                RsocTempList = battInfo.GetRSOCDataInfo(battType);
+                List<double> RsocTempList = battInfo.GetRSOCDataInfo(battType);
 
                 List<double> RsocList = new List<double>();
 
@@ -246,8 +245,7 @@ namespace BatteryCheckPL.View
             {
                 // The arguments are ignored by LaunchProgram, which reads the program and command
                 // line from VCPathManager instead.
-                bool bFlag = LaunchProgram("", false);
-                if (!bFlag)
+                if (!LaunchProgram("", false))
                 {
                     string strMessage = localization.GetLocalizedResource<string>("05.00_Message_12");
                     // Shown when no allowed control centre path was found.
@@ -294,7 +292,7 @@ namespace BatteryCheckPL.View
 
                             // An empty startupPath means the application base directory.
                             if (string.IsNullOrEmpty(startupPath))
-                                pInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory.ToString();
+                                pInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
                             else
                                 pInfo.WorkingDirectory = startupPath;
 
@@ -430,8 +428,7 @@ namespace BatteryCheckPL.View
                 // With two drivers, instance names decide. Other driver counts chart nothing.
                 if (2 == iDriverNumber)
                 {
-                    List<string> strInstanceNames = new List<string>();
-                    strInstanceNames = batteryStatus.GetBatteryInstanceName();
+                    List<string> strInstanceNames = batteryStatus.GetBatteryInstanceName();
                     if (strInstanceNames.Count > 0)
                     {
                         foreach (string str in strInstanceNames)

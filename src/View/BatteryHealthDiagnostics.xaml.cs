@@ -163,10 +163,7 @@ namespace BatteryCheckPL.View
                     File.Delete(strUrlTemp);
                 }
 
-                // Opened outside the using statement but still disposed by it. Close and Dispose
-                // are harmless to call twice.
-                StreamWriter PageWriter = new StreamWriter(strUrlTemp);
-                using(PageWriter)
+                using (StreamWriter PageWriter = new StreamWriter(strUrlTemp))
                 {
                     PageWriter.WriteLine(strPage);
                     PageWriter.Flush();
@@ -243,7 +240,7 @@ namespace BatteryCheckPL.View
         public void BatteryHealth_Update(object sender, RoutedEventArgs e)
         {
             battCheckModel.RefreshBatteryHealthDiagnostics();
-            this.DataContext = battCheckModel as BatteryCheckModel;
+            this.DataContext = battCheckModel;
         }
     }
 }
