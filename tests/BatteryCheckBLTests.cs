@@ -47,15 +47,15 @@ namespace BatteryCheck.Tests
         {
             XMLWrapper xmlWrapper = new XMLWrapper();
             Assert.True(xmlWrapper.LoadXmlFile(VCPathManager.RSOCLogFile));
-            Assert.True(xmlWrapper.FindChild2("RSOC"));
-            Assert.False(xmlWrapper.FindChild2("RsocExternal"));
-            Assert.True(xmlWrapper.FindChild2("RsocInternal"));
+            Assert.True(xmlWrapper.FindChild("RSOC"));
+            Assert.False(xmlWrapper.FindChild("RsocExternal"));
+            Assert.True(xmlWrapper.FindChild("RsocInternal"));
             Assert.Equal(3, xmlWrapper.NumChildren);
 
             File.WriteAllText(VCPathManager.RSOCLogFile, "<RSOC><RsocInternal>");
             XMLWrapper broken = new XMLWrapper();
             Assert.False(broken.LoadXmlFile(VCPathManager.RSOCLogFile));
-            Assert.False(broken.FindChild2("RSOC"));
+            Assert.False(broken.FindChild("RSOC"));
         }
     }
 }

@@ -37,7 +37,7 @@ namespace BatteryCheckBL
         /// <summary>
         /// Steps into the first child element of that name, and says whether there was one.
         /// </summary>
-        public bool FindChild2(string name)
+        public bool FindChild(string name)
         {
             XmlElement child = current[name];
             if (child == null)

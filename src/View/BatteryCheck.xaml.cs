@@ -83,7 +83,7 @@ namespace BatteryCheckPL.View
         /// Any failure in reading, parsing or slicing is swallowed, so the chart just stays as it
         /// was.
         /// </summary>
-        private void Draw(BatteryCheckBL.BatteryType battType, Batterychart.BatteryChartControl battName)
+        private void Draw(BatteryCheckBL.BatteryType battType, Batterychart.BatteryChartControl battChart)
         {
             try
             {
@@ -117,9 +117,9 @@ namespace BatteryCheckPL.View
 
                 GetCorrectPoints(TempRSOCLableCount, RSOCLableCount, RsocTempList, ref RsocList);
 
-                battName.DisplayDay = day;
+                battChart.DisplayDay = day;
 
-                battName.DisplayChart = RsocList;
+                battChart.DisplayChart = RsocList;
 
                 battViewModel.UpdateRatioValue(battType);
             }
@@ -182,10 +182,10 @@ namespace BatteryCheckPL.View
         }
 
         /// <summary>
-        /// Copies the last iNeedCount items of List1 into List2, oldest first. With iCount 30 and
-        /// iNeedCount 25, indexes 5 to 29 are taken.
+        /// Copies the last iNeedCount items of sourceList into pointList, oldest first. With iCount
+        /// 30 and iNeedCount 25, indexes 5 to 29 are taken.
         /// </summary>
-        private void GetCorrectPoints(int iCount, int iNeedCount, List<double> List1, ref List<double> List2)
+        private void GetCorrectPoints(int iCount, int iNeedCount, List<double> sourceList, ref List<double> pointList)
         {
             int Count = iCount - 1;
             int NeedCount = iNeedCount - 1;
@@ -194,7 +194,7 @@ namespace BatteryCheckPL.View
             int front = Count - NeedCount;
             for (int i = front; i <= Count; ++i)
             {
-                List2.Add(List1[i]);
+                pointList.Add(sourceList[i]);
             }
         }
 
@@ -221,7 +221,7 @@ namespace BatteryCheckPL.View
                 XMLWrapper xmlWrapper = new XMLWrapper();
                 xmlWrapper.LoadXmlFile(VCPathManager.RSOCLogFile);
 
-                if ((xmlWrapper.FindChild2("RSOC")) && (xmlWrapper.FindChild2(battStr)))
+                if ((xmlWrapper.FindChild("RSOC")) && (xmlWrapper.FindChild(battStr)))
                 {
                     if (xmlWrapper.NumChildren > 0)
                     {
@@ -243,8 +243,8 @@ namespace BatteryCheckPL.View
 
             if (batteryStatus.IsBatteryExist())
             {
-                // The arguments are ignored by LaunchProgram, which reads the program and command
-                // line from VCPathManager instead.
+                // LaunchProgram reads the program and its command line from VCPathManager; the
+                // arguments give only the working directory and whether to wait.
                 if (!LaunchProgram("", false))
                 {
                     string strMessage = localization.GetLocalizedResource<string>("05.00_Message_12");
@@ -296,7 +296,7 @@ namespace BatteryCheckPL.View
                             else
                                 pInfo.WorkingDirectory = startupPath;
 
-                            if (IsCorrentCommandline(commandline, ref fixedCommandline))
+                            if (IsCorrectCommandline(commandline, ref fixedCommandline))
                             {
                                 pInfo.Arguments = fixedCommandline;
                             }
@@ -340,7 +340,7 @@ namespace BatteryCheckPL.View
         /// Exact, case-sensitive match against a fixed list, built once and shared by all
         /// instances.
         /// </summary>
-        static bool IsCorrentCommandline(string commandline, ref string checkedCommandline)
+        static bool IsCorrectCommandline(string commandline, ref string checkedCommandline)
         {
             bool result = false;
 
