@@ -46,9 +46,11 @@ namespace BatteryCheck.Tests
         [Fact]
         public void DisposingTwiceWritesOneEndLine()
         {
-            BaseMetricEntry entry = new BaseMetricEntry { Area = "Battery info", Function = "Load" };
+            BaseMetricEntry entry = new BaseMetricEntry { Area = "Battery info", Function = "Load", StartTicks = DateTime.Now.Ticks };
             entry.Dispose();
             entry.Dispose();
+
+            Assert.InRange(entry.ElapsedTime, 0, TimeSpan.TicksPerMinute);
 
             string line = Assert.Single(Lines());
             Assert.EndsWith("\tBattery info\tLoad\t\t\tEnd", line);

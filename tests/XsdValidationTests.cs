@@ -24,6 +24,12 @@ namespace BatteryCheck.Tests
             Assert.True(new XsdValidation(good, xsd).Result);
             Assert.False(new XsdValidation(bad, xsd).Result);
             Assert.False(new XsdValidation(Path.Combine(folder, "missing.xml"), xsd).Result);
+
+            File.WriteAllText(xsd,
+                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:rsoc' elementFormDefault='qualified'>" +
+                "<xs:element name='RSOC' type='xs:int'/></xs:schema>");
+            File.WriteAllText(good, "<RSOC xmlns='urn:rsoc'>80</RSOC>");
+            Assert.True(new XsdValidation(good, xsd).Result);
             Directory.Delete(folder, true);
         }
     }

@@ -275,7 +275,7 @@ namespace BatteryCheckPL.Metrics
             _isDisposing = true;
 
             // EndTicks is set before logging, so the logged entry carries its closing time.
-            this.EndTicks = Stopwatch.GetTimestamp();
+            this.EndTicks = DateTime.Now.Ticks;
             this.ExtensionKeys.Add("End");
             
             MetricsLog metric = new MetricsLog();

@@ -39,9 +39,9 @@ namespace BatteryCheckPL.ViewModel
                     // This starts true, and any validation event or exception below sets it false.
                     m_success = true;
                     XmlSchemaSet schemas = new XmlSchemaSet();
-                    // An empty namespace adds the schema under the target namespace that the XSD
+                    // A null namespace adds the schema under the target namespace that the XSD
                     // itself declares.
-                    schemas.Add("", xsdFile);
+                    schemas.Add(null, xsdFile);
 
                     XmlReaderSettings xmlProcessing = new XmlReaderSettings();
                     xmlProcessing.ValidationType = ValidationType.Schema;
