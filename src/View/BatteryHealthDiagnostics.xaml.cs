@@ -157,7 +157,7 @@ namespace BatteryCheckPL.View
                 string strUrlTemp = VCPathManager.LocalPageTemp;
 
                 // The old page is removed first so that a failed build does not leave stale
-                // content. The launch that follows can still open a missing or old file.
+                // content.
                 if (File.Exists(strUrlTemp))
                 {
                     File.Delete(strUrlTemp);
@@ -172,7 +172,8 @@ namespace BatteryCheckPL.View
             }
             catch (Exception)
             {
-                //do nothing.
+                // The caller reports the failure and does not open the page.
+                throw;
             }
         }
 
@@ -199,8 +200,9 @@ namespace BatteryCheckPL.View
                     MessageBox.Show(strMessage, "PELVOVAN Care", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "PELVOVAN Care", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
 
@@ -229,8 +231,9 @@ namespace BatteryCheckPL.View
                     MessageBox.Show(strMessage, "PELVOVAN Care", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "PELVOVAN Care", MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
         }
 
