@@ -1,7 +1,6 @@
 using BatteryCheckPL.MetricsImprovement;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Runtime.CompilerServices;
 
 namespace BatteryCheckPL.Metrics
